@@ -1,0 +1,9 @@
+namespace MercuryEngine
+{
+    /// <summary>
+    /// Engine-side component type with no script members.
+    /// </summary>
+    public class MeshCollider3DComponent : Component
+    {
+    }
+}

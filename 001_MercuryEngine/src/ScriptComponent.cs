@@ -1,0 +1,9 @@
+namespace MercuryEngine
+{
+    /// <summary>
+    /// Marker type with no script-side members.
+    /// </summary>
+    public class ScriptComponent : Component
+    {
+    }
+}
