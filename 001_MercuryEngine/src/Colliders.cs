@@ -116,7 +116,4 @@ namespace MercuryEngine
             set => InternalCalls.CircleCollider2DComponent_SetRestitutionThreshold(Entity.ID, value);
         }
     }
-
-    /// <summary>3D sphere collider; size comes from the entity's world scale.</summary>
-    public class SphereCollider3DComponent : Component { }
 }

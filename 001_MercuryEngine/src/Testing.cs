@@ -9,6 +9,15 @@ using System.Text;
 namespace MercuryEngine
 {
 	/// <summary>
+	/// Marks a parameterless method as a test. A Name replaces the method name in the output.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Method)]
+	public class TestAttribute : Attribute
+	{
+		public string Name { get; set; }
+	}
+
+	/// <summary>
 	/// Marks a method as the per-fixture setup, run before each [Test] method.
 	/// One optional [SetUp] per class.
 	/// </summary>

@@ -39,7 +39,6 @@ namespace MercuryEngine
         public bool IsOn { get => InternalCalls.UIToggleComponent_GetIsOn(Entity.ID); set => InternalCalls.UIToggleComponent_SetIsOn(Entity.ID, value); }
     }
 
-    public enum AudioOutputMode { Auto, Speakers, Headphones }
     public enum CameraProjectionType { Perspective, Orthographic }
     public enum CanvasScaleMode { ConstantPixelSize, ScaleWithScreenSize, }
     public enum CanvasRenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
@@ -47,4 +46,8 @@ namespace MercuryEngine
     public enum MouseButton { Left, Right, Middle }
     public enum UILayoutType { Horizontal, Vertical, Grid, }
     public enum UIFitMode { Unconstrained, MinSize, PreferredSize, }
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum UIChildAlignment { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum UIValueType { Int = 1, Float = 2, String = 3, Bool = 4, Entity = 5 }
+    public enum UIInteractableState { Normal, Highlighted, Pressed, Disabled }
 }

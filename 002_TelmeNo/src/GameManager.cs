@@ -38,7 +38,7 @@ public class GameManager : Entity
             LevelController.DoUpdates = false;
             // Opening on the menu resets run state and pauses level updates.
             GameState.Reset();
-            SoundManager.PlayMusic("Title", loop: true, fadeIn: 1.2f);
+            SoundManager.PlayMusic("Title", fade: true, time: 1.2f);
             BindVolumeSliders();
         }
     }
@@ -126,7 +126,7 @@ public class GameManager : Entity
     public void Menu()
     {
         ShowMenu(true);
-        SoundManager.PlayMusic("Title", loop: true, fadeIn: 1.2f);
+        SoundManager.PlayMusic("Title", fade: true, time: 1.2f);
     }
 
     /// <summary>Title-menu "Exit Game" button.</summary>

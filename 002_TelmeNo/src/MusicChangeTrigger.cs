@@ -12,7 +12,7 @@ public class MusicChangeTrigger : EventTrigger
     /// </summary>
     public override void TriggerEvent()
     {
-        if (MusicName != null && MusicName.Length > 0) SoundManager.PlayMusic(MusicName, loop: true, fadeIn: 1f);
+        if (MusicName != null && MusicName.Length > 0) SoundManager.PlayMusic(MusicName, fade: true, time: 1f);
         Destroy();
     }
 }
