@@ -1,4 +1,4 @@
 using Xunit;
 
 // Engine state is static, so tests run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: CollectionBehavior(CollectionBehavior.CollectionPerAssembly)]

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Loader;
 using MercuryEngine;
 using Xunit;
 using Assert = Xunit.Assert;
@@ -20,22 +18,12 @@ public class RunnerFixture
 
 public class TestRunnerTests
 {
-    // The engine's load context holds the engine and the script assemblies only; the test host's
-    // holds many more, so the runner gets a context of its own here.
-    private class ScriptContext : AssemblyLoadContext
-    {
-        protected override Assembly Load(AssemblyName name) =>
-            name.Name == "MercuryEngine" ? LoadFromAssemblyPath(typeof(TestRunner).Assembly.Location) : null;
-    }
-
     [Fact]
     public void RunsEachTestBetweenSetUpAndTearDownAndReportsFailures()
     {
-        var context = new ScriptContext();
-        Type fixture = context.LoadFromAssemblyPath(typeof(RunnerFixture).Assembly.Location).GetType(nameof(RunnerFixture));
-        Type runner = context.LoadFromAssemblyName(new AssemblyName("MercuryEngine")).GetType(typeof(TestRunner).FullName);
-        string output = (string)runner.GetMethod("RunAll").Invoke(null, null);
-        string trace = (string)fixture.GetField("Trace").GetValue(null);
+        RunnerFixture.Trace = "";
+        string output = TestRunner.RunAll();
+        string trace = RunnerFixture.Trace;
         string[][] rows = output.Split('\n', StringSplitOptions.RemoveEmptyEntries)
             .Select(r => r.Split('\t')).Where(r => r[1] == typeof(RunnerFixture).FullName).ToArray();
 
