@@ -24,16 +24,11 @@ namespace MercuryHost
         private HashSet<int> _keysNow = new HashSet<int>(), _keysBefore = new HashSet<int>();
         private HashSet<int> _mouseNow = new HashSet<int>(), _mouseBefore = new HashSet<int>();
 
+        /// <summary>The frame's input stays readable until the next frame begins.</summary>
         private void BeginInputFrame()
         {
-            _keysNow = new HashSet<int>(Keys.Select(k => (int)k));
-            _mouseNow = new HashSet<int>(MouseButtons.Select(b => (int)b));
-        }
-
-        private void EndInputFrame()
-        {
-            _keysBefore = _keysNow;
-            _mouseBefore = _mouseNow;
+            (_keysBefore, _keysNow) = (_keysNow, new HashSet<int>(Keys.Select(k => (int)k)));
+            (_mouseBefore, _mouseNow) = (_mouseNow, new HashSet<int>(MouseButtons.Select(b => (int)b)));
         }
 
         internal bool KeyDown(int key) => _keysNow.Contains(key);

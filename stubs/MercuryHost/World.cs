@@ -352,7 +352,6 @@ namespace MercuryHost
                     _sceneToLoad = null;
                     LoadScene(scene);
                 }
-                EndInputFrame();
                 FrameCount++;
             }
         }
