@@ -241,23 +241,25 @@ namespace MercuryHost
             const float dt = FixedDeltaTime;
             foreach (EntityData e in Awake())
             {
-                N.Vector3 force = TakeForce(e.Id);
                 string key = Enabled(e, "Rigidbody3DComponent") && GetValue<int>(e.Id, "Rigidbody3DComponent_BodyType") != 0
                     ? "Rigidbody3DComponent_Velocity"
                     : Enabled(e, "CharacterController3DComponent") ? "CharacterController3DComponent_Velocity" : null;
                 if (key == null)
                     continue;
-                Vector3 v = GetValue<Vector3>(e.Id, key) + FromN(force) * dt;
+                Vector3 v = GetValue<Vector3>(e.Id, key) + FromN(TakeForce(e.Id)) * dt;
                 SetValue(e.Id, key, v);
                 SetWorldPosition(e, WorldPosition(e.Id) + v * dt);
             }
             Contacts(Shapes3D(), _contacts3D, false);
         }
 
-        /// <summary>Touching or overlapping pairs call Enter once and Exit when they part.</summary>
+        /// <summary>
+        /// Overlapping pairs, and those closer than a contact skin, call Enter once and Exit when
+        /// they part.
+        /// </summary>
         private void Contacts(List<Shape> shapes, Dictionary<(ulong, ulong), bool> contacts, bool twoD)
         {
-            const float touch = 0.01f;
+            const float touch = 0.03f;
             var now = new Dictionary<(ulong, ulong), bool>();
             for (int i = 0; i < shapes.Count; i++)
                 for (int j = i + 1; j < shapes.Count; j++)
