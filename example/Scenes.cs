@@ -149,7 +149,7 @@ namespace TelmeNo.Example
 
             w.AddScript<Spikes>(Box(w, "Spikes", 22f, -7.85f, 0.5f, 0.15f).ID);
 
-            Entity block = Box(w, "Breakable", 26f, -6f, 0.5f, 2f, Wall);
+            Entity block = Box(w, "Breakable", 26f, -7f, 0.5f, 1f, Wall);
             w.AddScript<Breakable>(block.ID);
             w.AddScript<ParticleBurst>(block.ID, ("particlePrefab", ParticlePrefab), ("minParticles", 4), ("maxParticles", 8));
 
