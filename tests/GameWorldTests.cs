@@ -24,12 +24,12 @@ public class GameWorldTests
         Crawler outer = null, inner = null, light = null, heavy = null;
         World w = GameScene.Start(x =>
         {
+            LevelController.DoUpdates = true;
             outer = Crawler<Crawler>(x, 0f, false, false);
             inner = Crawler<Crawler>(x, 20f, true, false);
             light = Crawler<Crawler>(x, 40f, false, true);
             heavy = Crawler<HeavyCrawler>(x, 60f, false, true);
         }, "Crawl");
-        LevelController.DoUpdates = true;
         float Z(Crawler c) => c.GetComponent<TransformComponent>().RotationDegrees.Z;
 
         while (Z(inner) == 0f && w.FrameCount < 200)
@@ -105,6 +105,7 @@ public class GameWorldTests
         Assert.Equal(new[] { 101UL, 102UL, 103UL, 104UL }, w.OneShots.Select(s => s.Clip));
 
         AudioSourceComponent music = w.Find("MusicA").GetComponent<AudioSourceComponent>();
+        GameState.MusicVolume = 0.5f;
         Assert.True(SoundManager.PlayMusic("Journey", true, 1f));
         w.Step(30);
         Assert.Equal(202UL, music.Clip);
@@ -182,8 +183,10 @@ public class GameWorldTests
     public void ParticlesExpireAndBouncePathsGoBackAndForth()
     {
         World w = GameScene.Start(x =>
-            x.AddScript<BouncePath>(Scenes.Make(x, "Platform", 0f, 0f).ID, ("wanderDistance", 2f), ("wanderTime", 1f)), "Bounce");
-        LevelController.DoUpdates = true;
+        {
+            LevelController.DoUpdates = true;
+            x.AddScript<BouncePath>(Scenes.Make(x, "Platform", 0f, 0f).ID, ("wanderDistance", 2f), ("wanderTime", 1f));
+        }, "Bounce");
         Entity platform = w.Find("Platform");
         Assert.Equal(-2f + 4f * (0.5f + 16f / 60f), platform.Translation.X, 3);
         w.Step(14);
