@@ -27,7 +27,7 @@ namespace TelmeNo.Example
             while (!world.ExitRequested && (line = Console.ReadLine()) != null)
             {
                 try { Run(world, line.Trim()); }
-                catch (Exception ex) when (ex is FormatException || ex is ArgumentException || ex is InvalidOperationException)
+                catch (Exception ex) when (ex is FormatException || ex is ArgumentException || ex is InvalidOperationException || ex is IndexOutOfRangeException)
                 {
                     Console.WriteLine("? " + ex.Message);
                     continue;

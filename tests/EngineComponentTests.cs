@@ -35,7 +35,7 @@ public class EngineComponentTests
         Assert.Equal(0.25f, circle.Thickness);
 
         LineRendererComponent line = e.AddComponent<LineRendererComponent>();
-        line.SetPositions(new[] { Vector3.Zero, Vector3.Up, Vector3.Right });
+        line.SetPositions(new[] { new Vector3(), Vector3.Up, Vector3.Right });
         line.SetPosition(1, new Vector3(0f, 2f, 0f));
         line.Width = 0.5f;
         line.EndWidth = 0.1f;

@@ -83,7 +83,7 @@ public class EngineLifecycleTests
         Recorder.Calls.Clear();
         new Entity(wall).GetComponent<BoxCollider2DComponent>().IsTrigger = true;
         world.SetValue(wall, "BoxCollider3DComponent_IsTrigger", true);
-        new Entity(wall).Translation = Vector3.Zero;
+        new Entity(wall).Translation = new Vector3();
         script.SetActive(false);
         world.Step();
         script.SetActive(true);

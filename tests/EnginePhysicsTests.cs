@@ -43,7 +43,7 @@ public class EnginePhysicsTests
         Near(1f, 0f, 0f, t.Forward);
         Assert.Equal(90f, t.RotationDegrees.Y, 1);
         t.Entity.Translation = new Vector3(0f, 0f, 5f);
-        t.LookAt(Vector3.Zero);
+        t.LookAt(new Vector3());
         Near(0f, 0f, -1f, t.Forward);
         Vector3 world = t.TransformPoint(new Vector3(0f, 0f, 2f));
         Near(0f, 0f, 3f, world);
@@ -106,13 +106,13 @@ public class EnginePhysicsTests
         ball.Translation = new Vector3(0f, 0f, 20f);
         ball.Layer = 1;
 
-        Assert.True(Physics.Raycast(Vector3.Zero, new Vector3(0f, 0f, 1f), out RaycastHit hit));
+        Assert.True(Physics.Raycast(new Vector3(), new Vector3(0f, 0f, 1f), out RaycastHit hit));
         Assert.Equal(("Crate", 9f, -1f), (hit.Entity.Name, hit.Distance, hit.Normal.Z));
-        Assert.Equal(new[] { 9f, 19.5f }, Physics.RaycastAll(Vector3.Zero, new Vector3(0f, 0f, 1f)).Select(h => h.Distance));
+        Assert.Equal(new[] { 9f, 19.5f }, Physics.RaycastAll(new Vector3(), new Vector3(0f, 0f, 1f)).Select(h => h.Distance));
         Assert.True(Physics.SphereCast(new Vector3(1.5f, 0f, 0f), 1f, new Vector3(0f, 0f, 1f), out hit));
         Assert.Equal(8f, hit.Distance, 3);
-        Assert.False(Physics.Linecast(Vector3.Zero, new Vector3(0f, 0f, 8f), out hit));
-        Assert.True(Physics.Linecast(Vector3.Zero, new Vector3(0f, 0f, 30f), out hit, LayerMask.GetMask("Props")));
+        Assert.False(Physics.Linecast(new Vector3(), new Vector3(0f, 0f, 8f), out hit));
+        Assert.True(Physics.Linecast(new Vector3(), new Vector3(0f, 0f, 30f), out hit, LayerMask.GetMask("Props")));
         Assert.Equal("Ball", hit.Entity.Name);
         Assert.Equal(new[] { "Ball" }, Physics.OverlapSphere(new Vector3(0f, 0f, 21f), 0.6f).Select(e => e.Name));
         Assert.False(Physics.CheckSphere(new Vector3(0f, 5f, 10f), 1f));
@@ -139,7 +139,7 @@ public class EnginePhysicsTests
     public void NavigationWalksAgentsToTheirDestination()
     {
         World world = World.Start(null, new[] { "Default" });
-        Vector3[] path = NavMesh.CalculatePath(Vector3.Zero, new Vector3(3f, 0f, 4f));
+        Vector3[] path = NavMesh.CalculatePath(new Vector3(), new Vector3(3f, 0f, 4f));
         Assert.Equal(2, path.Length);
         Assert.Equal(4f, path[1].Z);
         Assert.True(NavMesh.SamplePosition(new Vector3(1f, 2f, 3f), 1f, out Vector3 point));
@@ -159,7 +159,7 @@ public class EnginePhysicsTests
         world.Step(30);
         Assert.False(agent.HasPath);
         Near(3f, 0f, 4f, agent.Entity.Translation);
-        agent.Warp(Vector3.Zero);
+        agent.Warp(new Vector3());
         Near(0f, 0f, 0f, agent.Entity.Translation);
     }
 }

@@ -187,14 +187,14 @@ public class EngineServicesTests
     public void MeshesExistUntilDestroyed()
     {
         World world = World.Start(null, new[] { "Default" });
-        ulong mesh = Mesh.Create(new[] { Vector3.Zero, Vector3.Up, Vector3.Right });
-        Assert.True(Mesh.Update(mesh, new[] { Vector3.Zero }));
+        ulong mesh = Mesh.Create(new[] { new Vector3(), Vector3.Up, Vector3.Right });
+        Assert.True(Mesh.Update(mesh, new[] { new Vector3() }));
         MeshComponent component = Entity.Create("Shape").AddComponent<MeshComponent>();
         component.Mesh = mesh;
         component.SubmeshIndex = 2;
         Assert.Equal((mesh, 2), (component.Mesh, component.SubmeshIndex));
         Assert.True(Mesh.Destroy(mesh));
-        Assert.False(Mesh.Update(mesh, new[] { Vector3.Zero }));
+        Assert.False(Mesh.Update(mesh, new[] { new Vector3() }));
         Assert.False(Mesh.Destroy(mesh));
     }
 

@@ -53,7 +53,7 @@ public class GamePlayerTests
         w.Step(90);
         float DoubleJump()
         {
-            GameScene.Player.Translation = Vector3.Zero;
+            GameScene.Player.Translation = new Vector3();
             w.Step(2);
             GameScene.Hold(w, 1, KeyCode.Space);
             w.Step(20);

@@ -43,7 +43,7 @@ public class MathTests
     public void NormalizingKeepsDirectionAndLeavesZeroAlone()
     {
         Near(new Vector3(0.6f, 0f, -0.8f), new Vector3(3f, 0f, -4f).Normalized);
-        Assert.Equal(0f, Vector3.Zero.Normalized.Length);
+        Assert.Equal(0f, new Vector3().Normalized.Length);
         Vector2 v = new Vector2(-5f, 12f).Normalized;
         Assert.Equal(1f, v.Length, 5);
         Assert.Equal(-5f / 13f, v.X, 5);

@@ -5,7 +5,7 @@ namespace MercuryEngine
     /// </summary>
     public enum KeyCode
     {
-        A = 4, C = 6, D = 7, F = 9, Q = 20, S = 22, W = 26, X = 27,
+        A = 4, C = 6, D = 7, Q = 20, S = 22, W = 26, X = 27,
         Escape = 41, Space = 44, F1 = 58,
         Right = 79, Left = 80, Down = 81, Up = 82,
         Execute = 116, LeftControl = 224, LeftAlt = 226,

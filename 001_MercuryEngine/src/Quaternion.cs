@@ -23,8 +23,6 @@ namespace MercuryEngine
             W = w;
         }
 
-        public static Quaternion Identity => new Quaternion(0f, 0f, 0f, 1f);
-
         /// <summary>
         /// Euler angles in degrees.
         /// </summary>
@@ -50,7 +48,7 @@ namespace MercuryEngine
             Vector3 f = forward.Normalized;
             Vector3 r = Cross(up, f).Normalized;
             if (r.Length == 0f)
-                return Identity;
+                return new Quaternion(0f, 0f, 0f, 1f);
             Vector3 u = Cross(f, r);
 
             // Columns r, u, f of the rotation matrix, turned into a quaternion.

@@ -40,10 +40,6 @@ namespace MercuryEngine
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.X + b.X, a.Y + b.Y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.X - b.X, a.Y - b.Y);
-        public static Vector2 operator -(Vector2 a) => new Vector2(-a.X, -a.Y);
         public static Vector2 operator *(Vector2 a, float scalar) => new Vector2(a.X * scalar, a.Y * scalar);
-        public static Vector2 operator *(float scalar, Vector2 a) => a * scalar;
-
-        public override string ToString() => $"({X}, {Y})";
     }
 }

@@ -20,7 +20,6 @@ namespace MercuryEngine
             Z = z;
         }
 
-        public static Vector3 Zero => new Vector3(0f, 0f, 0f);
         public static Vector3 Up => new Vector3(0f, 1f, 0f);
         public static Vector3 Right => new Vector3(1f, 0f, 0f);
         public static Vector3 Left => new Vector3(-1f, 0f, 0f);
@@ -35,16 +34,12 @@ namespace MercuryEngine
             get
             {
                 float length = Length;
-                return length > 0f ? new Vector3(X / length, Y / length, Z / length) : Zero;
+                return length > 0f ? new Vector3(X / length, Y / length, Z / length) : new Vector3();
             }
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
-        public static Vector3 operator -(Vector3 a) => new Vector3(-a.X, -a.Y, -a.Z);
         public static Vector3 operator *(Vector3 a, float scalar) => new Vector3(a.X * scalar, a.Y * scalar, a.Z * scalar);
-        public static Vector3 operator *(float scalar, Vector3 a) => a * scalar;
-
-        public override string ToString() => $"({X}, {Y}, {Z})";
     }
 }

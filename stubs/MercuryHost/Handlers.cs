@@ -15,12 +15,12 @@ namespace MercuryHost
         private static ulong Id(object[] a) => (ulong)a[0];
         private static N.Vector3 V(object v) => v is Vector2 v2 ? new N.Vector3(v2.X, v2.Y, 0f) : new N.Vector3(((Vector3)v).X, ((Vector3)v).Y, ((Vector3)v).Z);
 
-        private static object Found(World w, List<ulong> ids, int index) => index >= 0 && index < ids.Count ? ids[index] : 0UL;
+        private static object Found(List<ulong> ids, int index) => index >= 0 && index < ids.Count ? ids[index] : 0UL;
 
-        private static bool Cast(World w, object[] a, bool twoD, int outIndex, float inflate, int from)
+        /// <summary>A ray (origin, direction, distance, mask[, triggers]) whose nearest hit goes to the out argument.</summary>
+        private static bool Cast(World w, object[] a, bool twoD, int outIndex, float inflate)
         {
-            float distance = (float)a[from + 2];
-            List<World.Hit> hits = w.Cast(twoD, V(a[from]), V(a[from + 1]), distance, (int)a[from + 3], !twoD || (bool)a[from + 4], inflate);
+            List<World.Hit> hits = w.Cast(twoD, V(a[0]), V(a[1]), (float)a[2], (int)a[3], !twoD || (bool)a[4], inflate);
             if (hits.Count > 0)
                 a[outIndex] = World.ToHit(twoD ? typeof(RaycastHit2D) : typeof(RaycastHit), hits[0], twoD);
             return hits.Count > 0;
@@ -60,7 +60,7 @@ namespace MercuryHost
             ["Entity_GetParent"] = (w, a) => E(w, a).Parent,
             ["Entity_SetParent"] = (w, a) => { w.Reparent(E(w, a), (ulong)a[1]); return null; },
             ["Entity_ChildCount"] = (w, a) => E(w, a).Children.Count,
-            ["Entity_GetChild"] = (w, a) => Found(w, E(w, a).Children, (int)a[1]),
+            ["Entity_GetChild"] = (w, a) => Found(E(w, a).Children, (int)a[1]),
             ["Entity_GetActiveSelf"] = (w, a) => E(w, a).ActiveSelf,
             ["Entity_GetActiveInHierarchy"] = (w, a) => w.ActiveInHierarchy(E(w, a)),
             ["Entity_SetActive"] = (w, a) => { w.SetActive(E(w, a), (bool)a[1]); return null; },
@@ -82,7 +82,7 @@ namespace MercuryHost
                 s_Found.AddRange(w.Entities.Where(e => e.Scripts.Any(s => s.Instance.GetType().ToString() == (string)a[0])).Select(e => e.Id));
                 return s_Found.Count;
             },
-            ["Entity_GetFoundEntity"] = (w, a) => Found(w, s_Found, (int)a[0]),
+            ["Entity_GetFoundEntity"] = (w, a) => Found(s_Found, (int)a[0]),
             ["Entity_GetScriptInstanceHandle"] = (w, a) =>
             {
                 ScriptData s = w.Data(Id(a))?.Scripts.FirstOrDefault(x => x.Instance.GetType().ToString() == (string)a[1]);
@@ -116,9 +116,9 @@ namespace MercuryHost
             ["TransformComponent_TransformVector"] = (w, a) => w.TransformVector(E(w, a), (Vector3)a[1], (bool)a[2], (bool)a[3]),
 
             // 2D physics
-            ["Physics2D_Raycast"] = (w, a) => Cast(w, a, true, 5, 0f, 0),
+            ["Physics2D_Raycast"] = (w, a) => Cast(w, a, true, 5, 0f),
             ["Physics2D_OverlapCircle"] = (w, a) => w.Overlap(true, V(a[0]), (float)a[1], (int)a[2], (bool)a[3]),
-            ["Physics2D_GetOverlap"] = (w, a) => Found(w, w.Found, (int)a[0]),
+            ["Physics2D_GetOverlap"] = (w, a) => Found(w.Found, (int)a[0]),
             ["Rigidbody2DComponent_GetPosition"] = (w, a) => new Vector2(w.WorldPosition(Id(a)).X, w.WorldPosition(Id(a)).Y),
             ["Rigidbody2DComponent_SetPosition"] = (w, a) =>
             {
@@ -141,11 +141,11 @@ namespace MercuryHost
             },
 
             // 3D physics
-            ["Physics_Raycast"] = (w, a) => Cast(w, a, false, 4, 0f, 0),
+            ["Physics_Raycast"] = (w, a) => Cast(w, a, false, 4, 0f),
             ["Physics_SphereCast"] = (w, a) =>
             {
                 object[] ray = { a[0], a[2], a[3], a[4], null };
-                bool hit = Cast(w, ray, false, 4, (float)a[1], 0);
+                bool hit = Cast(w, ray, false, 4, (float)a[1]);
                 a[5] = ray[4];
                 return hit;
             },
@@ -157,7 +157,7 @@ namespace MercuryHost
             },
             ["Physics_GetRayHit"] = (w, a) => World.ToHit(typeof(RaycastHit), w.Hits[(int)a[0]], false),
             ["Physics_OverlapSphere"] = (w, a) => w.Overlap(false, V(a[0]), (float)a[1], (int)a[2], true),
-            ["Physics_GetOverlap"] = (w, a) => Found(w, w.Found, (int)a[0]),
+            ["Physics_GetOverlap"] = (w, a) => Found(w.Found, (int)a[0]),
             ["Physics_CheckSphere"] = (w, a) => w.Overlap(false, V(a[0]), (float)a[1], (int)a[2], true) > 0,
             ["Rigidbody3DComponent_AddForce"] = (w, a) => { w.AddForce(Id(a), V(a[1])); return null; },
             ["Rigidbody3DComponent_AddImpulse"] = (w, a) =>

@@ -56,7 +56,12 @@ namespace MercuryHost
         private readonly List<ulong> _requests = new List<ulong>();
         private int _requestsDone;
 
-        internal bool Load(ulong handle) => handle != 0 && (_loaded.Add(handle) || true);
+        internal bool Load(ulong handle)
+        {
+            if (handle != 0)
+                _loaded.Add(handle);
+            return handle != 0;
+        }
         internal bool IsLoaded(ulong handle) => _loaded.Contains(handle);
         internal bool Unload(ulong handle) => _loaded.Remove(handle);
         internal uint LoadedCount => (uint)_loaded.Count;
@@ -118,7 +123,7 @@ namespace MercuryHost
                     float step = GetValue<float>(e.Id, "NavMeshAgentComponent_Speed") * DeltaTime;
                     bool arrives = to.Length <= step;
                     SetWorldPosition(e, WorldPosition(e.Id) + (arrives ? to : to.Normalized * step));
-                    SetValue(e.Id, "NavMeshAgentComponent_Velocity", arrives ? Vector3.Zero : to.Normalized * (step / DeltaTime));
+                    SetValue(e.Id, "NavMeshAgentComponent_Velocity", arrives ? new Vector3() : to.Normalized * (step / DeltaTime));
                     SetValue(e.Id, "NavMeshAgent_HasPath", !arrives);
                 }
                 if (Enabled(e, "SpriteAnimationComponent") && GetValue<bool>(e.Id, "SpriteAnimationComponent_Playing"))
