@@ -119,7 +119,11 @@ namespace MercuryHost
             ["Physics2D_Raycast"] = (w, a) => Cast(w, a, true, 5, 0f),
             ["Physics2D_OverlapCircle"] = (w, a) => w.Overlap(true, V(a[0]), (float)a[1], (int)a[2], (bool)a[3]),
             ["Physics2D_GetOverlap"] = (w, a) => Found(w.Found, (int)a[0]),
-            ["Rigidbody2DComponent_GetPosition"] = (w, a) => new Vector2(w.WorldPosition(Id(a)).X, w.WorldPosition(Id(a)).Y),
+            ["Rigidbody2DComponent_GetPosition"] = (w, a) =>
+            {
+                Vector3 p = w.WorldPosition(Id(a));
+                return new Vector2(p.X, p.Y);
+            },
             ["Rigidbody2DComponent_SetPosition"] = (w, a) =>
             {
                 Vector2 p = (Vector2)a[1];

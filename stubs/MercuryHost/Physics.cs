@@ -44,10 +44,12 @@ namespace MercuryHost
         private IEnumerable<EntityData> Awake() => Entities.Where(e => !e.Destroying && ActiveInHierarchy(e)).ToList();
 
         /// <summary>2D colliders: box centre = world position + Offset with half extents Size; circles by Radius.</summary>
-        private List<Shape> Shapes2D()
+        private List<Shape> Shapes2D() => Shapes2D(Awake());
+
+        private List<Shape> Shapes2D(IEnumerable<EntityData> entities)
         {
             var shapes = new List<Shape>();
-            foreach (EntityData e in Awake())
+            foreach (EntityData e in entities)
             {
                 N.Vector3 position = ToN(WorldPosition(e.Id)) * new N.Vector3(1f, 1f, 0f);
                 foreach (string type in new[] { "BoxCollider2DComponent", "CircleCollider2DComponent" })
@@ -212,7 +214,7 @@ namespace MercuryHost
         private Vector2 PushOut(EntityData body, Vector2 v)
         {
             foreach (Shape other in Shapes2D().Where(s => s.Id != body.Id && !s.Trigger))
-                foreach (Shape mine in Shapes2D().Where(s => s.Id == body.Id && !s.Trigger))
+                foreach (Shape mine in Shapes2D(new[] { body }).Where(s => !s.Trigger))
                 {
                     N.Vector3 gap = mine.Center - other.Center;
                     float dx = mine.Half.X + other.Half.X - MathF.Abs(gap.X), dy = mine.Half.Y + other.Half.Y - MathF.Abs(gap.Y);
