@@ -38,6 +38,7 @@ public class Holder : Entity
     public Prefab Spawn;
     public Mood Mood;
     public List<int> Numbers = new List<int>();
+    public List<Entity> Crew;
     public string[] Words;
     public float Speed;
     [HideInEditor] public float Hidden = 1f;
@@ -105,7 +106,7 @@ public class EngineLifecycleTests
         ulong root = world.CreatePrefab(42, "Turret");
         ulong barrel = world.CreateEntity("Barrel", root);
         Holder template = world.AddScript<Holder>(root, ("Target", barrel), ("Spawn", 42UL), ("Mood", "Angry"),
-            ("Numbers", new List<int> { 3, 1, 4 }), ("Words", new[] { "a", "b" }), ("Speed", 2), ("_shown", 9), ("Hidden", 5f), ("_private", 8));
+            ("Numbers", new List<int> { 3, 1, 4 }), ("Crew", new List<Entity> { new Entity(barrel), null }), ("Words", new[] { "a", "b" }), ("Speed", 2), ("_shown", 9), ("Hidden", 5f), ("_private", 8));
         Assert.Equal(1f, template.Hidden);
         Assert.Equal(7, template.Private);
         Assert.Equal(2, world.Log.Count(l => l.Level == "Warn" && l.Message.Contains("no serialized field")));
@@ -118,6 +119,7 @@ public class EngineLifecycleTests
         Assert.Equal("Barrel", copy.Target.Name);
         Assert.NotEqual(barrel, copy.Target.ID);
         Assert.Equal(clone, copy.Target.Parent);
+        Assert.Equal(new[] { copy.Target, null }, copy.Crew);
         Assert.Equal(42UL, copy.Spawn.Id);
         Assert.Equal(Mood.Angry, copy.Mood);
         Assert.Equal(new[] { 3, 1, 4 }, copy.Numbers);
@@ -220,14 +222,14 @@ public class EngineLifecycleTests
         Recorder script = world.AddScript<Recorder>(world.CreateEntity("Runner"));
         world.Flush();
         var log = new List<string>();
-        script.StartCoroutine(Outer(log));
-        Coroutine inner = script.StartCoroutine(Inner(log));
-        script.StartCoroutine(After(inner, log));
+        Coroutine outer = script.StartCoroutine(Outer(log));
+        script.StartCoroutine(Inner(log));
+        script.StartCoroutine(After(outer, log));
         Coroutine loop = script.StartCoroutine(Forever(log, "loop"));
 
         world.Step(6);
-        Assert.Equal(new[] { "outer", "inner", "loop", "inner done", "after", "loop", "loop", "waited", "loop",
-            "inner", "loop", "inner done", "outer done", "loop" }, log);
+        Assert.Equal(new[] { "outer", "inner", "loop", "inner done", "loop", "loop", "waited", "loop",
+            "inner", "loop", "inner done", "outer done", "after", "loop" }, log);
 
         log.Clear();
         script.StopCoroutine(loop);
@@ -275,11 +277,12 @@ public class EngineLifecycleTests
         Assert.Contains(world.Log, l => l.Level == "Warn" && l.Message.Contains("PlayStartProbe.WithArgument takes arguments"));
         Assert.DoesNotContain(world.Log, l => l.Message.Contains("play-start hooks ran"));
 
+        int hooks = (int)typeof(Entity).Assembly.GetType("MercuryEngine.PlayStartHooks").GetMethod("RunAll").Invoke(null, null);
         PlayStartProbe.Armed = true;
         try { world = World.Start(null, new[] { "Default" }); }
         finally { PlayStartProbe.Armed = false; }
         Assert.Contains(world.Log, l => l.Level == "Error" && l.Message.Contains("PlayStartProbe.Boom threw: boom"));
-        Assert.Contains(world.Log, l => l.Level == "Warn" && l.Message.Contains("play-start hooks ran, and at least one of them threw"));
+        Assert.Contains(world.Log, l => l.Level == "Warn" && l.Message == $"{hooks} play-start hooks ran, and at least one of them threw");
     }
 
     [Fact]

@@ -118,20 +118,32 @@ public class EnginePhysicsTests
         Assert.False(Physics.CheckSphere(new Vector3(0f, 5f, 10f), 1f));
 
         Rigidbody3DComponent body = Entity.Create("Rocket").AddComponent<Rigidbody3DComponent>();
-        body.BodyType = Rigidbody3DComponent.Body_Type.Dynamic;
+        body.BodyType = Rigidbody3DComponent.Body_Type.Kinematic;
         body.Velocity = new Vector3(0f, 6f, 0f);
         world.Step(30);
         Near(0f, 3f, 0f, body.Entity.Translation);
         body.MovePosition(new Vector3(1f, 1f, 1f));
         Near(1f, 1f, 1f, body.Entity.Translation);
 
+        Entity floor = Entity.Create("Floor");
+        floor.AddComponent<BoxCollider3DComponent>();
+        (floor.Translation, floor.Scale) = (new Vector3(0f, -0.5f, -5f), new Vector3(10f, 1f, 10f));
+        Rigidbody3DComponent rock = Entity.Create("Rock").AddComponent<Rigidbody3DComponent>();
+        rock.BodyType = Rigidbody3DComponent.Body_Type.Dynamic;
+        rock.Entity.Translation = new Vector3(0f, 2f, -5f);
+        world.Step(10);
+        Assert.True(rock.Velocity.Y < -1f && rock.Entity.Translation.Y < 2f);
+        world.Step(60);
+        Near(0f, 0.5f, -5f, rock.Entity.Translation);
+        Assert.Equal(0f, rock.Velocity.Y);
+
         Entity walker = Entity.Create("Walker");
         CharacterController3DComponent controller = walker.AddComponent<CharacterController3DComponent>();
         walker.Translation = new Vector3(0f, 1.7f, 10f);
         Assert.False(controller.IsGrounded);
-        walker.Translation = new Vector3(0f, 1.52f, 10f);
-        controller.Move(new Vector3(0f, -0.6f, 0f));
-        world.Step(2);
+        controller.Move(new Vector3(0f, -3f, 0f));
+        world.Step(60);
+        Assert.Equal(1.5f, walker.Translation.Y, 3);
         Assert.True(controller.IsGrounded);
     }
 

@@ -44,9 +44,19 @@ public class GameFlowTests
         Assert.Equal(-7f, GameScene.Where.X);
         GameScene.Hold(w, 1, KeyCode.Escape);
         Assert.True(LevelController.DoUpdates);
-        GameScene.Hold(w, 30, KeyCode.D);
-        Assert.True(GameScene.Where.X > -6f);
+        GameScene.Hold(w, 90, KeyCode.D);
+        Assert.Equal(-4f, GameScene.Where.X, 2);
+        Assert.True(GameState.HasDoubleJump);
+        w.Click(w.Find("Menu").ID);
+        Assert.False(w.Find("MenuCanvas").ActiveSelf);
 
+        GameScene.Hold(w, 1, KeyCode.Escape);
+        GameScene.Hold(w, 1, KeyCode.Space);
+        Assert.False(w.Find("MenuCanvas").ActiveSelf);
+        Assert.Equal("TutorialHub", w.ActiveScene);
+        Assert.True(GameState.HasDoubleJump);
+
+        GameScene.Hold(w, 1, KeyCode.Escape);
         w.Click(w.Find("Exit Game").ID);
         Assert.True(w.ExitRequested);
 
@@ -90,7 +100,7 @@ public class GameFlowTests
         Assert.Equal(1f, GameScene.Where.X);
 
         w.Step(16);
-        GameScene.Hold(w, 40, KeyCode.D);
+        GameScene.Hold(w, 60, KeyCode.D);
         w.Step(20);
         Assert.Equal("Room", w.ActiveScene);
         Assert.Equal(-2f, GameScene.Where.X);
@@ -104,6 +114,13 @@ public class GameFlowTests
         LevelController.Instance.ResetLevel();
         w.Step(17);
         Assert.Equal(4f, GameScene.Where.X);
+
+        LevelController.Instance.ChangeToScene("Cave", new Vector2(1f, 0f));
+        w.Step(33);
+        LevelController.Instance.DefaultSpawnX = -1f;
+        LevelController.Instance.ResetLevel();
+        w.Step(17);
+        Assert.Equal(("Cave", -1f), (w.ActiveScene, GameScene.Where.X));
     }
 
     [Fact]
@@ -122,14 +139,15 @@ public class GameFlowTests
         });
         UIImageComponent fill = w.Find("InnerBar").GetComponent<UIImageComponent>();
 
-        GameScene.Hold(w, 60, KeyCode.D);
+        GameScene.Hold(w, 90, KeyCode.D);
         Assert.Equal(80, GameScene.Player.hitPoints);
         Assert.True(GameScene.Body.Velocity.X < -1f);
         Assert.Equal(0.8f, fill.FillAmount);
         Assert.Equal(("Room", 1f), (GameState.CheckpointScene, GameState.CheckpointX));
 
-        GameScene.Body.Velocity = Vector2.Zero;
-        w.Step(30);
+        w.Step(60);
+        Assert.Equal(0f, GameScene.Body.Velocity.X);
+        Assert.InRange(GameScene.Where.X, -2f, 0f);
         GameScene.Player.Translation = new Vector3(-2.2f, 0f, 0f);
         GameScene.Hold(w, 3, KeyCode.A);
         Assert.Equal(70, GameState.PlayerHitPoints);

@@ -19,16 +19,36 @@ public class GamePlayerTests
     {
         World w = GameScene.Start(WallRoom);
         GameScene.Hold(w, 60, KeyCode.D);
+        Assert.Equal(2f, GameScene.Where.X, 2);
+        GameScene.Hold(w, 30, KeyCode.D);
         Assert.Equal(2.73f, GameScene.Where.X, 2);
 
         GameScene.Hold(w, 1, KeyCode.Space);
         w.Step();
-        Assert.Equal(5f - 9.81f / 60f, GameScene.Body.Velocity.Y, 3);
-        w.Step(20);
+        Assert.Equal(10f - 9.81f / 60f, GameScene.Body.Velocity.Y, 3);
+        w.Step(40);
         Assert.True(GameScene.Body.Velocity.Y < 0f && GameScene.Where.Y > 0f);
         GameScene.Hold(w, 1, KeyCode.Space);
         w.Step();
         Assert.True(GameScene.Body.Velocity.Y < 0f);
+
+        float Apex(int held)
+        {
+            w.Step(60);
+            GameScene.Hold(w, held, KeyCode.Space);
+            float top = GameScene.Where.Y;
+            for (int i = 0; i < 120; i++, w.Step())
+                top = System.Math.Max(top, GameScene.Where.Y);
+            return top;
+        }
+        Assert.InRange(Apex(1), 2f, 3f);
+        Assert.InRange(Apex(60), 4.5f, 5.5f);
+
+        GameScene.Player.Translation = new Vector3(29.85f, 0f, 0f);
+        w.Step(2);
+        GameScene.Hold(w, 1, KeyCode.Space);
+        w.Step();
+        Assert.True(GameScene.Body.Velocity.Y > 9f);
 
         GameScene.Player.Translation = new Vector3(0f, 20f, 0f);
         w.Step(120);
@@ -56,7 +76,7 @@ public class GamePlayerTests
             GameScene.Player.Translation = new Vector3();
             w.Step(2);
             GameScene.Hold(w, 1, KeyCode.Space);
-            w.Step(20);
+            w.Step(40);
             GameScene.Hold(w, 1, KeyCode.Space);
             w.Step();
             return GameScene.Body.Velocity.Y;

@@ -21,7 +21,7 @@ public class GameWorldTests
     [Fact]
     public void CrawlersTurnOuterAndInnerCornersAndHeavyOnesSkipTheWallTestWhileWaiting()
     {
-        Crawler outer = null, inner = null, light = null, heavy = null;
+        Crawler outer = null, inner = null, light = null, heavy = null, back = null;
         World w = GameScene.Start(x =>
         {
             LevelController.DoUpdates = true;
@@ -29,6 +29,9 @@ public class GameWorldTests
             inner = Crawler<Crawler>(x, 20f, true, false);
             light = Crawler<Crawler>(x, 40f, false, true);
             heavy = Crawler<HeavyCrawler>(x, 60f, false, true);
+            Scenes.Box(x, "Long", 83f, 1f, 3f, 1f, Scenes.Ground);
+            Scenes.Box(x, "Post", 83.25f, 2.5f, 0.25f, 0.5f, Scenes.Wall);
+            back = x.AddScript<Crawler>(Scenes.Make(x, "Back", 85f, 2f).ID, ("walkDirection", "CounterClockwise"));
         }, "Crawl");
         float Z(Crawler c) => c.GetComponent<TransformComponent>().RotationDegrees.Z;
 
@@ -36,6 +39,8 @@ public class GameWorldTests
             w.Step();
         Assert.Equal(90f, Z(inner), 2);
         Assert.Equal(22.4f + 0.186f, inner.Translation.X, 1);
+        Assert.Equal(270f, Z(back), 2);
+        Assert.InRange(back.Translation.X, 83.5f, 84f);
         float climb = inner.Translation.Y;
         w.Step(10);
         Assert.True(inner.Translation.Y > climb + 0.3f);
@@ -84,6 +89,8 @@ public class GameWorldTests
         Assert.InRange(shaken.X - 0.1f, -0.1f, 0.1f);
         Assert.InRange(shaken.Y, -0.2f, 0.2f);
         Assert.NotEqual(0f, shaken.Y);
+        w.Step(200);
+        Assert.Equal((0.1f, 0f), (lead.Translation.X, lead.Translation.Y));
     }
 
     private static void SoundRig(World x)

@@ -14,6 +14,7 @@ public class RunnerFixture
     [Test] public void Passes() => Trace += "p";
     [Test(Name = "Renamed failure")] public void FailsAnAssert() => MercuryEngine.Assert.AreEqual("left", "right");
     [Test] public void Throws() => throw new InvalidOperationException("broken\tstate");
+    [Test] public void NaNIsNoMatch() => MercuryEngine.Assert.AreEqual(float.NaN, 1f, 1f);
 }
 
 public class TestRunnerTests
@@ -27,7 +28,7 @@ public class TestRunnerTests
         string[][] rows = output.Split('\n', StringSplitOptions.RemoveEmptyEntries)
             .Select(r => r.Split('\t')).Where(r => r[1] == typeof(RunnerFixture).FullName).ToArray();
 
-        Assert.Equal(3, rows.Length);
+        Assert.Equal(4, rows.Length);
         Assert.Equal(new[] { "1", "" }, rows.Single(r => r[2] == "Passes").Where((_, i) => i == 0 || i == 4));
         string[] failed = rows.Single(r => r[2] == "Renamed failure");
         Assert.Equal("0", failed[0]);
@@ -35,8 +36,9 @@ public class TestRunnerTests
         string[] thrown = rows.Single(r => r[2] == "Throws");
         Assert.Equal("0", thrown[0]);
         Assert.Equal("broken state", thrown[4]);
-        Assert.Equal(3, trace.Count(c => c == 'S'));
-        Assert.Equal(3, trace.Count(c => c == 'T'));
+        Assert.Equal("0", rows.Single(r => r[2] == "NaNIsNoMatch")[0]);
+        Assert.Equal(4, trace.Count(c => c == 'S'));
+        Assert.Equal(4, trace.Count(c => c == 'T'));
         Assert.Contains("SpT", trace);
     }
 }

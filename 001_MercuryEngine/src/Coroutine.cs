@@ -37,6 +37,7 @@ namespace MercuryEngine
         private readonly IEnumerator _routine;
         private float _wait;
         private CoroutineState _nested;  // a waited-on nested coroutine, ticked first
+        private CoroutineState _awaited; // a scheduled coroutine whose handle was yielded, waited on only
         public bool Finished;
         public readonly Coroutine Handle;
 
@@ -53,7 +54,7 @@ namespace MercuryEngine
         /// </summary>
         public bool Step(float dt)
         {
-            // Finished is only ever read here; once set from outside, Step stops the body.
+            // Finished is set from outside; once set, Step stops the body.
             if (Finished)
                 return false;
 
@@ -68,11 +69,17 @@ namespace MercuryEngine
                 _wait = 0;
             }
 
+            // A yielded handle is ticked by its own scheduler; this one only waits for it to finish.
+            if (_awaited != null)
+            {
+                if (!_awaited.Finished)
+                    return true;
+                _awaited = null;
+            }
+
             // A nested waited-on coroutine, if any, is ticked before the outer body.
             if (_nested != null)
             {
-                // Ticking a shared nested coroutine here advances it as well, so one also ticked
-                // elsewhere moves twice per frame.
                 if (_nested.Step(dt))
                     return true;
                 _nested = null;
@@ -93,6 +100,7 @@ namespace MercuryEngine
             // resumes next tick.
             _wait = 0;
             _nested = null;
+            _awaited = null;
 
             switch (yielded)
             {
@@ -103,8 +111,8 @@ namespace MercuryEngine
                     // while _wait is above zero.
                     _wait = seconds.Seconds;
                     break;
-                case Coroutine nested:
-                    _nested = nested.State;
+                case Coroutine awaited:
+                    _awaited = awaited.State;
                     break;
                 case IEnumerator enumerator:
                     _nested = new CoroutineState(enumerator);

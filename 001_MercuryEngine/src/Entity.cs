@@ -269,8 +269,7 @@ namespace MercuryEngine
         }
 
         /// <summary>
-        /// A stored 0 becomes an Entity with ID 0 instead of null, while an asset ID of 0 comes
-        /// back as null.
+        /// A stored 0 comes back as null, for an Entity as for an asset.
         /// </summary>
         private static object ReadCollectionElement(BinaryReader r, Type elem)
         {
@@ -280,7 +279,10 @@ namespace MercuryEngine
                 return System.Text.Encoding.UTF8.GetString(r.ReadBytes(n));
             }
             if (elem == typeof(Entity))
-                return new Entity(r.ReadUInt64());
+            {
+                ulong id = r.ReadUInt64();
+                return id != 0 ? new Entity(id) : null;
+            }
             if (typeof(AssetReference).IsAssignableFrom(elem))
             {
                 ulong ar = r.ReadUInt64();

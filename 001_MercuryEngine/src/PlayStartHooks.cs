@@ -67,8 +67,8 @@ namespace MercuryEngine
                         {
                             // Reflection wraps exceptions in TargetInvocationException, so the log
                             // reports the inner message.
-                            method.Invoke(null, null);
                             ran++;
+                            method.Invoke(null, null);
                         }
                         catch (Exception ex)
                         {
@@ -80,8 +80,8 @@ namespace MercuryEngine
                 }
             }
 
-            // With 3 hooks that succeed and one that throws, the result is -3. When every hook
-            // fails it is 0, the same as when there were no hooks at all.
+            // With 3 hooks that succeed and one that throws, the result is -4. When every hook
+            // throws it is still negative.
             return failed ? -ran : ran;
         }
 

@@ -77,12 +77,11 @@ namespace MercuryEngine
 		}
 
 		/// <summary>
-		/// Absolute tolerance, default 0.0001; 1.0 against 1.00005 passes. A NaN difference is
-		/// never greater than the tolerance, so it passes.
+		/// Absolute tolerance, default 0.0001; 1.0 against 1.00005 passes. A NaN difference fails.
 		/// </summary>
 		public static void AreEqual(float expected, float actual, float tolerance = 1e-4f, string message = null)
 		{
-			if (Math.Abs(expected - actual) > tolerance)
+			if (!(Math.Abs(expected - actual) <= tolerance))
 				throw new AssertionException(message ?? $"Expected {expected} ± {tolerance}, was {actual}.");
 		}
 

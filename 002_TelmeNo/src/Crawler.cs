@@ -143,9 +143,8 @@ public class Crawler : Entity
         // walkers.
         var right = Clockwise ? RightOffset() : LeftOffset();
         var cast = new Vector2(w.X + right.X, w.Y + right.Y);
-        // For counter-clockwise walkers BackVector is the reverse of the counter-clockwise walk
-        // vector, which is the clockwise walk vector.
-        var dir = Clockwise ? WalkVector() : BackVector();
+        // The probe looks the way the crawler walks, in either direction.
+        var dir = WalkVector();
 
         if (!Physics2D.Raycast(cast, dir, castLength, WallMask, true)) return;
 

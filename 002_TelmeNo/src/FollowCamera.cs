@@ -23,6 +23,7 @@ public class FollowCamera : Entity
     private Entity _target;
     private Vector3 _lastTargetPosition;
     private bool _snapped;
+    private Vector2 _shake;
 
     public override void OnCreate() => Instance = this;
 
@@ -69,7 +70,8 @@ public class FollowCamera : Entity
         var t = GetComponent<TransformComponent>();
         if (t == null) return;
 
-        var pos = t.WorldTranslation;
+        // The last frame's shake is taken off, so it moves the view only.
+        var pos = t.WorldTranslation - new Vector3(_shake.X, _shake.Y, 0f);
         // The first frame jumps straight to the target, so the camera doesn't sweep across the
         // level when the scene opens.
         if (!_snapped)
@@ -81,10 +83,8 @@ public class FollowCamera : Entity
 
         var newX = Approach(pos.X, finalTarget.X, deadZoneWidth, xDamping);
         var newY = Approach(pos.Y, finalTarget.Y, deadZoneHeight, yDamping);
-        var shake = CameraShake.Offset;
-        // Shake is added to the stored position, so it feeds into next frame's damping start point
-        // as well as the view.
-        t.WorldTranslation = new Vector3(newX + shake.X, newY + shake.Y, pos.Z);
+        _shake = CameraShake.Offset;
+        t.WorldTranslation = new Vector3(newX + _shake.X, newY + _shake.Y, pos.Z);
     }
 
     /// <summary>

@@ -56,16 +56,15 @@ public class GameManager : Entity
 
     public void StartGame()
     {
-        GameState.HasDoubleJump = false;
-        GameState.HasBombs = false;
-        GameState.HasWallGrab = false;
-
         ShowMenu(false);
 
-        // Only the first start loads the hub; after that, leaving the menu resumes the current
-        // scene.
+        // Only the first start clears the abilities and loads the hub; after that, leaving the
+        // menu resumes the current scene with the abilities kept.
         if (!GameState.GameStarted)
         {
+            GameState.HasDoubleJump = false;
+            GameState.HasBombs = false;
+            GameState.HasWallGrab = false;
             GameState.GameStarted = true;
             LevelController.Instance?.ChangeToScene("TutorialHub", new Vector2(-7f, -8f));
         }
@@ -83,8 +82,8 @@ public class GameManager : Entity
 
         if (!_menuUp) return;
 
-        // Jump also starts the game, so pressing it while the menu is open restarts the abilities
-        // and closes the menu.
+        // Jump also starts the game, so pressing it while the menu is open closes the menu and
+        // resumes the run.
         if (Controls.JumpPressed || Input.IsKeyPressed(KeyCode.Execute)) StartGame();
         else if (Input.IsKeyPressed(KeyCode.Q)) ExitGame();
     }

@@ -162,12 +162,12 @@ namespace TelmeNo
 
         public void ResetLevel()
         {
-            // The reload uses the checkpoint position even if that checkpoint belongs to another
-            // scene.
+            // The reload uses the checkpoint position only when that checkpoint is in this scene,
+            // otherwise the level's default spawn.
             ChangeToScene(SceneName,
-                PlayerController.Instance != null
+                PlayerController.Instance != null && GameState.CheckpointScene == SceneName
                     ? new Vector2(GameState.CheckpointX, GameState.CheckpointY)
-                    : new Vector2(0f, 0f));
+                    : new Vector2(DefaultSpawnX, DefaultSpawnY));
         }
 
         /// <summary>

@@ -220,8 +220,8 @@ namespace TelmeNo
             if (isDead) return;
 
             // Read input first.
-            _jumpKeyDown = Controls.JumpPressed;
-            _jumpPressed = _jumpKeyDown;
+            _jumpKeyDown = Controls.JumpHeld;
+            _jumpPressed = Controls.JumpPressed;
 
             // Tick the knockback window.
             if (_inKnockback)
@@ -313,8 +313,7 @@ namespace TelmeNo
             else if (_isGrounded) GroundedUpdate();
             else UngroundedUpdate();
 
-            // Horizontal steps also run in OnFixedUpdate, so movement happens on both the frame
-            // tick and the physics tick.
+            // Horizontal steps run on the frame tick only, so the knockback window above stops them.
             StepHorizontal(Time.DeltaTime);
             QueueJumps();
         }
@@ -334,10 +333,10 @@ namespace TelmeNo
         private void UpdateGrounded()
         {
             Vector3 pos = WorldPosition;
-            // The ground rays start 0.5 to the right of the entity and 1 above it, cast down
+            // The ground rays start under the entity's centre and 1 above it, cast down
             // castDistance. Three rays are cast, castOffset apart, to cover both edges of the
             // feet.
-            Vector2 origin = new Vector2(pos.X + 0.5f, pos.Y + 1f);
+            Vector2 origin = new Vector2(pos.X, pos.Y + 1f);
             Vector2 leftOrigin = new Vector2(castOffset, 0f);
 
             _isGrounded = Physics2D.Raycast(origin, Vector2.Down, castDistance, GroundMask) ||
@@ -580,8 +579,6 @@ namespace TelmeNo
             // by external controllers on the impact frame.
             if (_body.Velocity.Length > 0.5f) _impactVelocity = _body.Velocity;
 
-            StepHorizontal(Time.FixedDeltaTime);
-
             // Apply queued one-shot jump impulses. They're queued in OnUpdate so input handling
             // stays in one place; the impulse is committed in physics where the simulation owns
             // the body.
@@ -617,13 +614,8 @@ namespace TelmeNo
                 _body.Velocity += Vector2.Up * gravityY * (lowJumpMultiplier - 1f) * dt;
             }
 
-            // Upward speed is also capped by terminalVelocity. With defaults of 5 and a jump of
-            // 10, a jump launch is cut to 5 on the next physics step.
-            if (_body.Velocity.Y > terminalVelocity)
-            {
-                _body.Velocity = new Vector2(_body.Velocity.X, terminalVelocity);
-            }
-            else if (_body.Velocity.Y < -terminalVelocity)
+            // terminalVelocity caps the fall only, so a jump launch keeps its full speed.
+            if (_body.Velocity.Y < -terminalVelocity)
             {
                 _body.Velocity = new Vector2(_body.Velocity.X, -terminalVelocity);
             }

@@ -48,9 +48,13 @@ namespace MercuryHost
         {
             ["Physics2D_Gravity"] = new Vector2(0f, -9.81f),
             ["Rigidbody2DComponent_GravityScale"] = 1f,
+            ["Rigidbody3DComponent_GravityScale"] = 1f,
+            ["BoxCollider2DComponent_Friction"] = 0.6f,
+            ["CircleCollider2DComponent_Friction"] = 0.6f,
             ["AudioSourceComponent_Volume"] = 1f,
             ["AudioSourceComponent_Pitch"] = 1f,
             ["Cursor_Visible"] = true,
+            ["UIInteractableComponent_Interactable"] = true,
         };
 
         // Stored values: per entity (0 for global settings), under "Owner_Property" plus the

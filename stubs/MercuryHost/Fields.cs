@@ -16,12 +16,16 @@ namespace MercuryHost
         private static object Invoke(MercuryEngine.Entity script, string method, params object[] args) =>
             s_Entity.GetMethod(method, Any).Invoke(script, args);
 
-        /// <summary>Public fields without [HideInEditor] and non-public ones with [ShowInEditor].</summary>
+        /// <summary>
+        /// Public fields without [HideInEditor] and non-public ones with [ShowInEditor], of those
+        /// that Entity's own field methods reach by name (not a base class's private ones).
+        /// </summary>
         public static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
-            for (; type != null && type != s_Entity; type = type.BaseType)
-                foreach (FieldInfo f in type.GetFields(Any | BindingFlags.DeclaredOnly))
-                    if (f.IsPublic ? f.GetCustomAttribute<HideInEditorAttribute>() == null : f.GetCustomAttribute<ShowInEditorAttribute>() != null)
+            for (Type t = type; t != null && t != s_Entity; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(Any | BindingFlags.DeclaredOnly))
+                    if ((f.IsPublic ? f.GetCustomAttribute<HideInEditorAttribute>() == null : f.GetCustomAttribute<ShowInEditorAttribute>() != null)
+                        && type.GetField(f.Name, Any)?.DeclaringType == t)
                         yield return f;
         }
 
@@ -56,7 +60,8 @@ namespace MercuryHost
 
         /// <summary>
         /// Prefab cloning: Entity fields remapped inside the cloned tree, asset fields by handle,
-        /// enums by value, arrays and lists through their packed bytes, the rest as values.
+        /// enums by value, arrays and lists through their packed bytes (Entity elements remapped
+        /// like Entity fields), the rest as values.
         /// </summary>
         private static void CopyFields(MercuryEngine.Entity from, MercuryEngine.Entity to, Dictionary<ulong, ulong> map)
         {
@@ -79,6 +84,11 @@ namespace MercuryHost
                     try
                     {
                         Invoke(from, "GetCollectionBytesInto", field.Name, buffer, length);
+                        // Entity elements are 8-byte IDs after the int32 count.
+                        if ((type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0]) == s_Entity)
+                            for (int at = 4; at + 8 <= length; at += 8)
+                                if (map.TryGetValue((ulong)Marshal.ReadInt64(buffer, at), out ulong clone))
+                                    Marshal.WriteInt64(buffer, at, (long)clone);
                         Invoke(to, "SetCollectionBytes", field.Name, buffer, length);
                     }
                     finally { Marshal.FreeHGlobal(buffer); }

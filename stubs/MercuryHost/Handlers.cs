@@ -205,7 +205,7 @@ namespace MercuryHost
             ["Input_IsMouseButtonDown"] = (w, a) => w.MouseDown((int)a[0]),
             ["Input_IsMouseButtonPressed"] = (w, a) => w.MousePressed((int)a[0]),
             ["Input_IsMouseButtonReleased"] = (w, a) => w.MouseReleased((int)a[0]),
-            ["Input_AnyKey"] = (w, a) => w.Keys.Count > 0,
+            ["Input_AnyKey"] = (w, a) => w.AnyKey,
             ["Input_AnyKeyDown"] = (w, a) => w.AnyKeyDown,
             ["Input_GetMousePosition"] = (w, a) => w.MousePosition,
             ["Input_GetMouseDelta"] = (w, a) => w.MouseDelta,

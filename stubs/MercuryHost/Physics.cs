@@ -21,6 +21,7 @@ namespace MercuryHost
             public N.Vector3 Half;
             public bool Trigger;
             public int Layer;
+            public float Friction;
         }
 
         internal struct Hit
@@ -63,7 +64,7 @@ namespace MercuryHost
                         Id = e.Id, Type = type, Sphere = circle, Layer = e.Layer,
                         Center = position + N3(GetValue<Vector2>(e.Id, type + "_Offset")),
                         Half = circle ? new N.Vector3(radius, radius, 0f) : N3(GetValue<Vector2>(e.Id, type + "_Size")),
-                        Trigger = GetValue<bool>(e.Id, type + "_IsTrigger"),
+                        Trigger = GetValue<bool>(e.Id, type + "_IsTrigger"), Friction = GetValue<float>(e.Id, type + "_Friction"),
                     });
                 }
             }
@@ -71,10 +72,12 @@ namespace MercuryHost
         }
 
         /// <summary>3D colliders: boxes of the entity's world scale, the sphere collider a sphere.</summary>
-        private List<Shape> Shapes3D()
+        private List<Shape> Shapes3D() => Shapes3D(Awake());
+
+        private List<Shape> Shapes3D(IEnumerable<EntityData> entities)
         {
             var shapes = new List<Shape>();
-            foreach (EntityData e in Awake())
+            foreach (EntityData e in entities)
                 foreach (string component in e.Components.Where(c => c.EndsWith("Collider3DComponent")).ToList())
                 {
                     string type = component.Substring("MercuryEngine.".Length);
@@ -186,7 +189,8 @@ namespace MercuryHost
 
         /// <summary>
         /// One fixed step of 2D: dynamic bodies take gravity x GravityScale and forces (mass 1),
-        /// kinematic ones keep their velocity; then dynamic bodies are pushed out of solids.
+        /// kinematic ones keep their velocity; then dynamic bodies are pushed out of solids and,
+        /// resting on one, lose sideways speed by friction. Bodies without FixedRotation turn.
         /// </summary>
         private void StepPhysics2D()
         {
@@ -204,53 +208,74 @@ namespace MercuryHost
                 Vector3 p = WorldPosition(e.Id);
                 SetWorldPosition(e, new Vector3(p.X + v.X * dt, p.Y + v.Y * dt, p.Z));
                 if (type == 1)
-                    v = PushOut(e, v);
+                {
+                    N.Vector3 pushed = PushOut(e, Shapes2D(new[] { e }), Shapes2D(), N3(v), 2, out float friction);
+                    float slow = friction * gravity.Length * GetValue<float>(e.Id, "Rigidbody2DComponent_GravityScale") * dt;
+                    v = new Vector2(MathF.Abs(pushed.X) <= slow ? 0f : pushed.X - MathF.Sign(pushed.X) * slow, pushed.Y);
+                }
                 SetValue(e.Id, "Rigidbody2DComponent_Velocity", v);
+                if (!GetValue<bool>(e.Id, "Rigidbody2DComponent_FixedRotation"))
+                    SetEuler(e, e.Euler + new Vector3(0f, 0f, GetValue<float>(e.Id, "Rigidbody2DComponent_AngularVelocity") * dt));
             }
             Contacts(Shapes2D(), _contacts2D, true);
         }
 
-        /// <summary>Out of each overlapping solid along the shallowest axis, losing the velocity into it.</summary>
-        private Vector2 PushOut(EntityData body, Vector2 v)
+        /// <summary>
+        /// Out of each overlapping solid along the shallowest axis, losing the velocity into it;
+        /// friction is the two colliders' mixed friction when it rests on one.
+        /// </summary>
+        private N.Vector3 PushOut(EntityData body, List<Shape> mine, List<Shape> solids, N.Vector3 v, int dims, out float friction)
         {
-            foreach (Shape other in Shapes2D().Where(s => s.Id != body.Id && !s.Trigger))
-                foreach (Shape mine in Shapes2D(new[] { body }).Where(s => !s.Trigger))
+            friction = 0f;
+            foreach (Shape other in solids.Where(s => s.Id != body.Id && !s.Trigger))
+                foreach (Shape shape in mine.Where(s => !s.Trigger))
                 {
-                    N.Vector3 gap = mine.Center - other.Center;
-                    float dx = mine.Half.X + other.Half.X - MathF.Abs(gap.X), dy = mine.Half.Y + other.Half.Y - MathF.Abs(gap.Y);
-                    if (dx <= 0f || dy <= 0f)
+                    N.Vector3 gap = shape.Center - other.Center, depth = shape.Half + other.Half - N.Vector3.Abs(gap);
+                    int axis = 0;
+                    for (int a = 1; a < dims; a++)
+                        if (depth[a] <= depth[axis])
+                            axis = a;
+                    if (depth[axis] <= 0f)
                         continue;
-                    Vector3 p = WorldPosition(body.Id);
-                    if (dx < dy)
-                    {
-                        float side = gap.X < 0f ? -1f : 1f;
-                        SetWorldPosition(body, new Vector3(p.X + side * dx, p.Y, p.Z));
-                        if (v.X * side < 0f) v.X = 0f;
-                    }
-                    else
-                    {
-                        float side = gap.Y < 0f ? -1f : 1f;
-                        SetWorldPosition(body, new Vector3(p.X, p.Y + side * dy, p.Z));
-                        if (v.Y * side < 0f) v.Y = 0f;
-                    }
+                    float side = gap[axis] < 0f ? -1f : 1f;
+                    N.Vector3 push = N.Vector3.Zero;
+                    push[axis] = side * depth[axis];
+                    SetWorldPosition(body, WorldPosition(body.Id) + FromN(push));
+                    foreach (Shape s in mine)
+                        s.Center += push;
+                    if (v[axis] * side < 0f) v[axis] = 0f;
+                    if (axis == 1 && side > 0f) friction = MathF.Sqrt(shape.Friction * other.Friction);
                 }
             return v;
         }
 
-        /// <summary>Rigidbody3D (unless static) and CharacterController3D move by their velocity.</summary>
+        /// <summary>
+        /// Rigidbody3D (unless static) and CharacterController3D move by their velocity, dynamic
+        /// bodies also by gravity x GravityScale; both are pushed out of solid 3D colliders (a
+        /// body without a collider as a box of its world scale).
+        /// </summary>
         private void StepPhysics3D()
         {
             const float dt = FixedDeltaTime;
             foreach (EntityData e in Awake())
             {
-                string key = Enabled(e, "Rigidbody3DComponent") && GetValue<int>(e.Id, "Rigidbody3DComponent_BodyType") != 0
-                    ? "Rigidbody3DComponent_Velocity"
+                int type = Enabled(e, "Rigidbody3DComponent") ? GetValue<int>(e.Id, "Rigidbody3DComponent_BodyType") : 0;
+                string key = type != 0 ? "Rigidbody3DComponent_Velocity"
                     : Enabled(e, "CharacterController3DComponent") ? "CharacterController3DComponent_Velocity" : null;
                 if (key == null)
                     continue;
                 Vector3 v = GetValue<Vector3>(e.Id, key) + FromN(TakeForce(e.Id)) * dt;
-                SetValue(e.Id, key, v);
+                if (type == 1)
+                    v += new Vector3(0f, -9.81f * GetValue<float>(e.Id, "Rigidbody3DComponent_GravityScale") * dt, 0f);
                 SetWorldPosition(e, WorldPosition(e.Id) + v * dt);
+                if (type != 2)
+                {
+                    List<Shape> mine = Shapes3D(new[] { e });
+                    if (mine.Count == 0)
+                        mine.Add(new Shape { Id = e.Id, Center = ToN(WorldPosition(e.Id)), Half = N.Vector3.Abs(ToN(LossyScale(e))) * 0.5f });
+                    v = FromN(PushOut(e, mine, Shapes3D(), ToN(v), 3, out _));
+                }
+                SetValue(e.Id, key, v);
             }
             Contacts(Shapes3D(), _contacts3D, false);
         }

@@ -37,6 +37,7 @@ namespace MercuryHost
         internal bool MouseDown(int b) => _mouseNow.Contains(b);
         internal bool MousePressed(int b) => _mouseNow.Contains(b) && !_mouseBefore.Contains(b);
         internal bool MouseReleased(int b) => !_mouseNow.Contains(b) && _mouseBefore.Contains(b);
+        internal bool AnyKey => _keysNow.Count > 0;
         internal bool AnyKeyDown => _keysNow.Except(_keysBefore).Any();
 
         // ---------- What the scripts asked for, kept for the driver ----------
@@ -87,9 +88,15 @@ namespace MercuryHost
         internal readonly Dictionary<ulong, List<(ulong Target, string Method, int ArgType, object Arg)>> Listeners =
             new Dictionary<ulong, List<(ulong, string, int, object)>>();
 
-        /// <summary>A driver click: each listener's method is called on the target's scripts with its argument.</summary>
+        /// <summary>
+        /// A driver click: each listener's method is called on the target's scripts with its
+        /// argument; nothing on an inactive entity, a disabled button or one not Interactable.
+        /// </summary>
         public void Click(ulong button)
         {
+            EntityData e = Data(button);
+            if (e == null || !ActiveInHierarchy(e) || !Enabled(e, "UIButtonComponent") || !GetValue<bool>(button, "UIInteractableComponent_Interactable"))
+                return;
             if (Listeners.TryGetValue(button, out var listeners))
                 foreach (var l in listeners.ToList())
                     SendMessage(l.Target, l.Method, l.ArgType, l.Arg);
@@ -112,7 +119,10 @@ namespace MercuryHost
 
         internal readonly List<Vector3> PathCorners = new List<Vector3>();
 
-        /// <summary>Per frame: agents walk toward their destination, one async load completes, flipbooks advance.</summary>
+        /// <summary>
+        /// Per frame: agents walk toward their destination, one async load completes, flipbooks
+        /// advance (a looping one wraps at its Duration, another stops there).
+        /// </summary>
         private void StepServices()
         {
             foreach (EntityData e in Awake())
@@ -127,7 +137,18 @@ namespace MercuryHost
                     SetValue(e.Id, "NavMeshAgent_HasPath", !arrives);
                 }
                 if (Enabled(e, "SpriteAnimationComponent") && GetValue<bool>(e.Id, "SpriteAnimationComponent_Playing"))
-                    SetValue(e.Id, "SpriteAnimation_Time", GetValue<float>(e.Id, "SpriteAnimation_Time") + DeltaTime);
+                {
+                    float time = GetValue<float>(e.Id, "SpriteAnimation_Time") + DeltaTime;
+                    float duration = new MercuryEngine.Entity(e.Id).GetComponent<SpriteAnimationComponent>().Duration;
+                    if (duration > 0f && time >= duration && GetValue<bool>(e.Id, "SpriteAnimationComponent_Loop"))
+                        time %= duration;
+                    else if (duration > 0f && time >= duration)
+                    {
+                        time = duration;
+                        SetValue(e.Id, "SpriteAnimationComponent_Playing", false);
+                    }
+                    SetValue(e.Id, "SpriteAnimation_Time", time);
+                }
             }
             if (_requests.Count > 0)
             {
