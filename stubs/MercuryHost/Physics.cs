@@ -203,14 +203,15 @@ namespace MercuryHost
                 if (type == 0)
                     continue;
                 Vector2 v = GetValue<Vector2>(e.Id, "Rigidbody2DComponent_Velocity");
+                Vector2 fall = gravity * GetValue<float>(e.Id, "Rigidbody2DComponent_GravityScale");
                 if (type == 1)
-                    v += (gravity * GetValue<float>(e.Id, "Rigidbody2DComponent_GravityScale") + new Vector2(force.X, force.Y)) * dt;
+                    v += (fall + new Vector2(force.X, force.Y)) * dt;
                 Vector3 p = WorldPosition(e.Id);
                 SetWorldPosition(e, new Vector3(p.X + v.X * dt, p.Y + v.Y * dt, p.Z));
                 if (type == 1)
                 {
                     N.Vector3 pushed = PushOut(e, Shapes2D(new[] { e }), Shapes2D(), N3(v), 2, out float friction);
-                    float slow = friction * gravity.Length * GetValue<float>(e.Id, "Rigidbody2DComponent_GravityScale") * dt;
+                    float slow = friction * fall.Length * dt;
                     v = new Vector2(MathF.Abs(pushed.X) <= slow ? 0f : pushed.X - MathF.Sign(pushed.X) * slow, pushed.Y);
                 }
                 SetValue(e.Id, "Rigidbody2DComponent_Velocity", v);

@@ -140,12 +140,11 @@ namespace MercuryHost
                 {
                     float time = GetValue<float>(e.Id, "SpriteAnimation_Time") + DeltaTime;
                     float duration = new MercuryEngine.Entity(e.Id).GetComponent<SpriteAnimationComponent>().Duration;
-                    if (duration > 0f && time >= duration && GetValue<bool>(e.Id, "SpriteAnimationComponent_Loop"))
-                        time %= duration;
-                    else if (duration > 0f && time >= duration)
+                    if (duration > 0f && time >= duration)
                     {
-                        time = duration;
-                        SetValue(e.Id, "SpriteAnimationComponent_Playing", false);
+                        bool loop = GetValue<bool>(e.Id, "SpriteAnimationComponent_Loop");
+                        time = loop ? time % duration : duration;
+                        SetValue(e.Id, "SpriteAnimationComponent_Playing", loop);
                     }
                     SetValue(e.Id, "SpriteAnimation_Time", time);
                 }
