@@ -240,6 +240,16 @@ public class EngineLifecycleTests
         world.Step(2);
         Assert.Equal(new[] { "again" }, log);
 
+        script.StartCoroutine(StopAll());
+        script.StartCoroutine(Forever(log, "late"));
+        world.Step();
+        Recorder other = world.AddScript<Recorder>(world.CreateEntity("Other"));
+        script.StartCoroutine(After(other.StartCoroutine(Forever(new List<string>(), "other")), log));
+        other.Destroy();
+        world.Step(2);
+        Assert.Equal(new[] { "again", "after" }, log);
+
+        IEnumerator StopAll() { script.StopAllCoroutines(); yield break; }
         static IEnumerator After(Coroutine other, List<string> log)
         {
             yield return other;

@@ -501,7 +501,15 @@ namespace MercuryEngine
                 coroutine.State.Finished = true;
         }
 
-        public void StopAllCoroutines() => _coroutines?.Clear();
+        /// <summary>
+        /// Marks each routine finished too, so one still to step in the running tick, or one that
+        /// another routine waits on, counts as stopped.
+        /// </summary>
+        public void StopAllCoroutines()
+        {
+            _coroutines?.ForEach(c => c.Finished = true);
+            _coroutines?.Clear();
+        }
 
         /// <summary>
         /// Called by name from outside this class. Clears the coroutines and the message bus
@@ -509,7 +517,7 @@ namespace MercuryEngine
         /// </summary>
         private void __OnDestroy()
         {
-            _coroutines?.Clear();
+            StopAllCoroutines();
             MessageBus.ClearOwner(_ID);
         }
 

@@ -228,7 +228,7 @@ namespace MercuryEngine
 					if (passed)
 					{
 						passed = false;
-						message = "TearDown failed: " + ex.Message;
+						message = "TearDown failed: " + (ex.InnerException ?? ex).Message;
 					}
 				}
 				// Timing covers fixture creation, SetUp, test and TearDown.
