@@ -43,6 +43,7 @@ public class GamePlayerTests
         }
         Assert.InRange(Apex(1), 2f, 3f);
         Assert.InRange(Apex(60), 4.5f, 5.5f);
+        Assert.Equal(0f, Apex(200), 2);
 
         GameScene.Player.Translation = new Vector3(29.85f, 0f, 0f);
         w.Step(2);

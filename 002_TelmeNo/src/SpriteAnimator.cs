@@ -165,9 +165,9 @@ namespace TelmeNo
             if (transform != null)
             {
                 transform.Scale = new Vector3(clip.Flipped ? -clip.Width : clip.Width, clip.Height, 1f);
-                // Example: width 2 and PivotX 0.25 give an X offset of 0.5, while a pivot of 0.5
-                // leaves the child centred.
-                transform.Translation = new Vector3((0.5f - clip.PivotX) * clip.Width, (0.5f - clip.PivotY) * clip.Height, 0f);
+                // Example: width 2 and PivotX 0.25 give an X offset of 0.5 (-0.5 when mirrored),
+                // while a pivot of 0.5 leaves the child centred.
+                transform.Translation = new Vector3((clip.Flipped ? clip.PivotX - 0.5f : 0.5f - clip.PivotX) * clip.Width, (0.5f - clip.PivotY) * clip.Height, 0f);
             }
 
             _current = asset;
