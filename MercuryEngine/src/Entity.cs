@@ -222,9 +222,9 @@ namespace MercuryEngine
         {
             if (elem == typeof(string))
             {
-                byte[] sb = System.Text.Encoding.UTF8.GetBytes((string)value ?? "");
-                w.Write(sb.Length);
-                w.Write(sb);
+                byte[] bytes = System.Text.Encoding.UTF8.GetBytes((string)value ?? "");
+                w.Write(bytes.Length);
+                w.Write(bytes);
             }
             else if (elem == typeof(Entity))
                 w.Write(value is Entity e ? (long)e.ID : 0L);
@@ -260,11 +260,11 @@ namespace MercuryEngine
                 // value is written as a default instance, so each element still takes exactly
                 // SizeOf bytes.
                 int size = Marshal.SizeOf(elem);
-                byte[] sb = new byte[size];
-                var sHandle = GCHandle.Alloc(sb, GCHandleType.Pinned);
-                Marshal.StructureToPtr(value ?? Activator.CreateInstance(elem), sHandle.AddrOfPinnedObject(), false);
-                sHandle.Free();
-                w.Write(sb);
+                byte[] bytes = new byte[size];
+                var pinned = GCHandle.Alloc(bytes, GCHandleType.Pinned);
+                Marshal.StructureToPtr(value ?? Activator.CreateInstance(elem), pinned.AddrOfPinnedObject(), false);
+                pinned.Free();
+                w.Write(bytes);
             }
         }
 
@@ -285,8 +285,8 @@ namespace MercuryEngine
             }
             if (typeof(AssetReference).IsAssignableFrom(elem))
             {
-                ulong ar = r.ReadUInt64();
-                return ar != 0 ? Activator.CreateInstance(elem, ar) : null;
+                ulong handle = r.ReadUInt64();
+                return handle != 0 ? Activator.CreateInstance(elem, handle) : null;
             }
             if (elem == typeof(float))
                 return r.ReadSingle();
@@ -316,10 +316,10 @@ namespace MercuryEngine
                 return Enum.ToObject(elem, r.ReadInt32());
             {
                 int size = Marshal.SizeOf(elem);
-                byte[] sb = r.ReadBytes(size);
-                var sHandle = GCHandle.Alloc(sb, GCHandleType.Pinned);
-                object o = Marshal.PtrToStructure(sHandle.AddrOfPinnedObject(), elem);
-                sHandle.Free();
+                byte[] bytes = r.ReadBytes(size);
+                var pinned = GCHandle.Alloc(bytes, GCHandleType.Pinned);
+                object o = Marshal.PtrToStructure(pinned.AddrOfPinnedObject(), elem);
+                pinned.Free();
                 return o;
             }
         }
@@ -549,8 +549,7 @@ namespace MercuryEngine
         /// </summary>
         public T AddComponent<T>() where T : Component, new()
         {
-            System.Type componentType = typeof(T);
-            InternalCalls.Entity_AddComponent(ID, componentType);
+            InternalCalls.Entity_AddComponent(ID, typeof(T));
             T component = new T
             {
                 Entity = this
@@ -561,8 +560,7 @@ namespace MercuryEngine
 
         public bool HasComponent<T>() where T : Component, new()
         {
-            System.Type componentType = typeof(T);
-            return InternalCalls.Entity_HasComponent(ID, componentType);
+            return InternalCalls.Entity_HasComponent(ID, typeof(T));
         }
 
         /// <summary>

@@ -113,8 +113,7 @@ namespace MercuryEngine
 				return; // Target overlaps the entity. Defined as no-op rather than identity-rotate.
 
 			// Only the world rotation is written; translation and scale stay unchanged.
-			Quaternion target = Quaternion.LookRotation(toTarget, worldUp);
-			WorldRotation = target;
+			WorldRotation = Quaternion.LookRotation(toTarget, worldUp);
 		}
 
 		// Apply a relative rotation given in Euler degrees.
