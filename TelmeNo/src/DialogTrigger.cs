@@ -1,7 +1,7 @@
 namespace TelmeNo;
 
 /// <summary>
-///     Shows a message (dispalyed via ShowDialog.cs) when the player triggers the event.
+///     Shows a message (displayed via ShowDialog.cs) when the player triggers the event.
 /// </summary>
 public class DialogTrigger : EventTrigger
 {

@@ -9,7 +9,7 @@ namespace TelmeNo
     /// </summary>
     public class HitBar : Entity
     {
-        public int maxHitPoints = 100;
+        public int maxHitPoints = GameState.MaxHitPoints;
         public string hitBarName = "InnerBar";
 
         private UIImageComponent _fill;

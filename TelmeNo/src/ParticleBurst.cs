@@ -59,9 +59,9 @@ namespace TelmeNo
                 particle.Translation = new Vector3(x, y, origin.Z);
 
                 // Particles without the Particle script get no timed expiry from here.
-                Particle lifetime = particle.As<Particle>();
-                if (lifetime != null)
-                    lifetime.lifetime = Random.Range(minLifetime, maxLifetime);
+                Particle expiry = particle.As<Particle>();
+                if (expiry != null)
+                    expiry.lifetime = Random.Range(minLifetime, maxLifetime);
 
                 // thrown outward from the spot it was stood on
                 Rigidbody2DComponent body = particle.GetComponent<Rigidbody2DComponent>();

@@ -337,11 +337,11 @@ namespace TelmeNo
             // castDistance. Three rays are cast, castOffset apart, to cover both edges of the
             // feet.
             Vector2 origin = new Vector2(pos.X, pos.Y + 1f);
-            Vector2 leftOrigin = new Vector2(castOffset, 0f);
+            Vector2 footOffset = new Vector2(castOffset, 0f);
 
             _isGrounded = Physics2D.Raycast(origin, Vector2.Down, castDistance, GroundMask) ||
-                          Physics2D.Raycast(origin + leftOrigin, Vector2.Down, castDistance, GroundMask) ||
-                          Physics2D.Raycast(origin - leftOrigin, Vector2.Down, castDistance, GroundMask);
+                          Physics2D.Raycast(origin + footOffset, Vector2.Down, castDistance, GroundMask) ||
+                          Physics2D.Raycast(origin - footOffset, Vector2.Down, castDistance, GroundMask);
 
             if (_isGrounded) _disableRightTilGrounded = _disableLeftTilGrounded = false;
         }
@@ -408,8 +408,8 @@ namespace TelmeNo
 
             if (point == null)
             {
-                Vector3 wp0 = WorldPosition;
-                return new Vector2(wp0.X, wp0.Y);
+                Vector3 position = WorldPosition;
+                return new Vector2(position.X, position.Y);
             }
             TransformComponent wt = point.GetComponent<TransformComponent>();
             Vector3 wp = wt != null ? wt.WorldTranslation : point.Translation;

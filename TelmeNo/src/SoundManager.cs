@@ -52,7 +52,7 @@ namespace TelmeNo
         /// </summary>
         private void AdoptVoices()
         {
-            Entity old = null;
+            Entity musicChild = null;
 
             for (int i = 0; i < ChildCount; i++)
             {
@@ -64,7 +64,7 @@ namespace TelmeNo
 
                 // A child counts as music or a voice only if it carries an AudioSourceComponent;
                 // other children are ignored.
-                if (child.Name == "MusicA") old = child;
+                if (child.Name == "MusicA") musicChild = child;
                 else if (child.Name.StartsWith("Voice")) _voices.Add(source);
             }
 
@@ -75,11 +75,11 @@ namespace TelmeNo
             // is left unused.
             if (_music == null || _music.Entity == null || !_music.Entity.Exists)
             {
-                if (old == null) { Debug.Warn("SoundManager found no MusicA child; no music will play"); }
+                if (musicChild == null) { Debug.Warn("SoundManager found no MusicA child; no music will play"); }
                 else
                 {
-                    Entity.DontDestroyOnLoad(old);
-                    _music = old.GetComponent<AudioSourceComponent>();
+                    Entity.DontDestroyOnLoad(musicChild);
+                    _music = musicChild.GetComponent<AudioSourceComponent>();
                     _music.Loop = false;      // songs switch on their own
                     _rigScene = SceneKey();   // the song list on offer is the level's, frozen here
                 }
@@ -143,10 +143,10 @@ namespace TelmeNo
         {
             // Fails when no music source is adopted or the name is absent from the frozen scene's
             // table.
-            if (_music == null || !TryGetMusic(name, out ulong directory)) return false;
+            if (_music == null || !TryGetMusic(name, out ulong clip)) return false;
 
             _currentMusic = name;
-            _music.Clip = directory;
+            _music.Clip = clip;
             _music.Loop = false;
             _music.Volume = GameState.MusicVolume;
             _music.Play();

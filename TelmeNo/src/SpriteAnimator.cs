@@ -202,7 +202,7 @@ namespace TelmeNo
         public static float DurationOf(string asset) { Clip c; return TryGet(asset, out c) ? c.Duration : 0f; }
 
         // current culture's decimal separator may be ',' - the table is always '.'
-        private static float F(string s) { float v; float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out v); return v; }
+        private static float ParseFloat(string s) { float v; float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out v); return v; }
 
         private static void Load()
         {
@@ -238,15 +238,15 @@ namespace TelmeNo
                 {
                     Name = fields[1],
                     Next = fields[2],
-                    Duration = F(fields[3]),
-                    Columns = (int)F(fields[4]),
-                    FPS = F(fields[5]),
+                    Duration = ParseFloat(fields[3]),
+                    Columns = (int)ParseFloat(fields[4]),
+                    FPS = ParseFloat(fields[5]),
                     Flipped = fields[6] == "1",
                     Handle = handle,
-                    Width = F(fields[8]),
-                    Height = F(fields[9]),
-                    PivotX = F(fields[10]),
-                    PivotY = F(fields[11]),
+                    Width = ParseFloat(fields[8]),
+                    Height = ParseFloat(fields[9]),
+                    PivotX = ParseFloat(fields[10]),
+                    PivotY = ParseFloat(fields[11]),
                 };
             }
         }
