@@ -4,7 +4,7 @@ using MercuryHost;
 using TelmeNo;
 using TelmeNo.Example;
 
-/// <summary>The smallest scenes the game's jobs need, built with the game's own scene helpers.</summary>
+/// <summary>The smallest scenes the game's tests need, built with the game's own scene helpers.</summary>
 public static class GameScene
 {
     /// <summary>A level controller with a quick fade, a floor with its top at y 0 and the player.</summary>

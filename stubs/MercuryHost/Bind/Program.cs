@@ -1,5 +1,5 @@
-// Stand-in for the native engine's internal-call registration (see ../README.md): rewrites a
-// MercuryEngine.dll so that every InternalCall extern forwards to MercuryHost.Engine.Call.
+// Stand-in for the native engine's internal-call registration (see README.md at the root):
+// rewrites a MercuryEngine.dll so that every InternalCall extern forwards to MercuryHost.Engine.Call.
 using System;
 using System.IO;
 using System.Linq;
