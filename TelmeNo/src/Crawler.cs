@@ -141,8 +141,8 @@ public class Crawler : Entity
         var w = WorldPosition;
         // The probe starts from the leading edge, and its offset is mirrored for counter-clockwise
         // walkers.
-        var right = Clockwise ? RightOffset() : LeftOffset();
-        var cast = new Vector2(w.X + right.X, w.Y + right.Y);
+        var leading = Clockwise ? RightOffset() : LeftOffset();
+        var cast = new Vector2(w.X + leading.X, w.Y + leading.Y);
         // The probe looks the way the crawler walks, in either direction.
         var dir = WalkVector();
 
